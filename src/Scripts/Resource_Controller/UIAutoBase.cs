@@ -20,8 +20,8 @@ public abstract class UIAutoBase : UIBase
 			u_linker.Create(ui_name);
 			destroyTextures();
 		}
-		if (u_linker.UpdateAtlas(getCurrentTexture())) { u_linker.ui_object.SetActive(false); }
-		else { u_linker.ui_object.SetActive(true); }
+		if (u_linker.UpdateAtlas(getCurrentTexture())) { u_linker.ui_object.SetActive(true); }
+		else { u_linker.ui_object.SetActive(false); return; }
 		Rect screen_factor;
 		CalculeScaleMode(out screen_factor);
 		if (Size.x == 0 && u_linker.ui_object.renderer.sharedMaterial.mainTexture != null) Size.x = (u_linker.ui_atlasrect.width * u_linker.ui_object.renderer.sharedMaterial.mainTexture.width) * u_linker.ui_inversescale;
@@ -96,7 +96,7 @@ public abstract class UIAutoBase : UIBase
 			destroyTextures();
 		}
 		if (u_linker.UpdateAtlas(getCurrentTexture())) { u_linker.ui_object.SetActive(true); }
-		else { u_linker.ui_object.SetActive(false); }
+		else { u_linker.ui_object.SetActive(false); return; }
 		Rect screen_factor;
 		CalculeScaleMode(out screen_factor);
 		if (Size.x == 0 && u_linker.ui_object.renderer.sharedMaterial.mainTexture != null) Size.x = (u_linker.ui_atlasrect.width * u_linker.ui_object.renderer.sharedMaterial.mainTexture.width) * u_linker.ui_inversescale;

@@ -73,6 +73,6 @@ public class AtlasBuffer : TextureBuffer
 	}
 	public override bool checkHasTexture(string ui_name)
 	{
-		return referencedTextures.ContainsKey(ui_name);
+		return ui_name != null && referencedTextures.ContainsKey(ui_name);
 	}
 }

@@ -55,7 +55,12 @@ public class UIAutoStatedButton : UIAutoBase
   
   public override void destroyTextures() { }
   
-  public override string getCurrentTexture() { return null; }
+  public override string getCurrentTexture()
+  {
+    Texture2D[] byState = { Normal, Selected, Active, Disabled };
+    if (byState[(int)state] != null) return byState[(int)state].name;
+    return Normal != null ? Normal.name : null;
+  }
   
   public bool Draw ()
   {

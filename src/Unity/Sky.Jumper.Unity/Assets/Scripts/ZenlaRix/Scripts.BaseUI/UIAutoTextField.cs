@@ -94,6 +94,7 @@ public class UIAutoTextField : UIBase
 			GRECT.y = relative.GRECT.y + relative.GRECT.height/2 + Position.y*scale.y - GRECT.height/2;
 			break;
 		}
+		u_textLinker.UpdateTransform(GRECT.center, Rotation, layer);
 	}
 	
 	//private function for handling absolute calculation
@@ -162,6 +163,7 @@ public class UIAutoTextField : UIBase
 			GRECT.y = Position.y*scale.y - GRECT.height/2;
 			break;
 		}
+		u_textLinker.UpdateTransform(GRECT.center, Rotation, layer);
 	}
 	
 	//draw and check input

@@ -146,7 +146,7 @@ public class UIBase
     if(Input.touchCount > 0 && touch_fingerid != -1) {
 		foreach (Touch touch in Input.touches) {
 		  if (touch.fingerId == touch_fingerid && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) {
-			touch_position = touch.position;
+			touch_position = new Vector2(touch.position.x, Screen.height - touch.position.y);
 			touch_active = true;
 			break;
 		  }
