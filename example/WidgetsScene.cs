@@ -1,0 +1,1 @@
+public static class WidgetsScene { public static void Load() {} }
