@@ -130,6 +130,17 @@ public static class Program
 		return go && go.activeInHierarchy && go.renderer.enabled ? go : null;
 	}
 
+	// The texture shown, and the tint and rotation where a tween set them.
+	static string Looks(UIBase ui, GameObject go)
+	{
+		string looks = ui is UIAutoBase ? " [" + ((UIAutoBase)ui).getCurrentTexture() + "]" : "";
+		MeshFilter filter = go.GetComponent<MeshFilter>();
+		Color32[] colors = filter ? filter.mesh.colors32 : new Color32[0];
+		if (colors.Length > 0 && (colors[0].g < 255 || colors[0].b < 255)) looks += " tint (" + colors[0].r + ", " + colors[0].g + ", " + colors[0].b + ")";
+		if (ui.Rotation.z != 0) looks += " rotated " + ui.Rotation.z.ToString("0");
+		return looks;
+	}
+
 	static bool Near(Vector3 position, Vector3 car)
 	{
 		return Math.Abs(position.x - car.x) < 50 && Math.Abs(position.z - car.z) < 300;
@@ -146,8 +157,11 @@ public static class Program
 			if (go == null) continue;
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text) texts.Add(ui.Key + " \"" + text.text + "\" at " + ui.Value.Position);
-			else drawn.Add(ui.Key + " " + ui.Value.GRECT);
+			else drawn.Add(ui.Key + Looks(ui.Value, go) + " " + ui.Value.GRECT);
 		}
+		GUIManager gui = Manager();
+		foreach (FieldInfo f in gui != null ? gui.GetType().GetFields() : new FieldInfo[0])
+			if (f.GetValue(gui) is UIAutoJoystick) texts.Add(f.Name + " Axis " + ((UIAutoJoystick)f.GetValue(gui)).Axis);
 		foreach (KeyValuePair<Rect, string> area in EngineHost.GUIDrawn) texts.Add("\"" + area.Value + "\" in " + area.Key);
 		foreach (GUIText label in EngineHost.FindAll<GUIText>()) texts.Add("\"" + label.text + "\" at viewport " + label.transform.position);
 		s.AppendLine("UI: " + string.Join(", ", drawn));

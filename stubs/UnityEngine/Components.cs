@@ -78,11 +78,13 @@ namespace UnityEngine
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
         public void Compress(bool highQuality) { }
 
-        // Shelf packing in the order given: rows no wider than maximumAtlasSize; returns each texture's rect in atlas UV space.
+        private static int NextPowerOfTwo(int n) { int p = 1; while (p < n) p *= 2; return p; }
+
+        // Shelf packing in the order given, rows no wider than maximumAtlasSize, in a power-of-two atlas; returns each texture's rect in atlas UV space.
         public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
         {
             Rect[] placed = new Rect[textures.Length];
-            int x = 0, y = 0, rowHeight = 0, atlasWidth = 1;
+            int x = 0, y = 0, rowHeight = 0, atlasWidth = 0;
             for (int i = 0; i < textures.Length; i++)
             {
                 if (x > 0 && x + textures[i].width > maximumAtlasSize) { x = 0; y += rowHeight + padding; rowHeight = 0; }
@@ -91,8 +93,8 @@ namespace UnityEngine
                 rowHeight = Math.Max(rowHeight, textures[i].height);
                 atlasWidth = Math.Max(atlasWidth, x - padding);
             }
-            width = atlasWidth;
-            height = Math.Max(1, y + rowHeight);
+            width = NextPowerOfTwo(atlasWidth);
+            height = NextPowerOfTwo(y + rowHeight);
             pixels = null;
             for (int i = 0; i < placed.Length; i++)
                 placed[i] = new Rect(placed[i].x / width, placed[i].y / height, placed[i].width / width, placed[i].height / height);
