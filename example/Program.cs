@@ -113,7 +113,7 @@ public static class Program
 		{
 			object value = f.GetValue(gui);
 			if (value is UIBase) found.Add(new KeyValuePair<string, UIBase>(f.Name, (UIBase)value));
-			else if (value != null && f.FieldType.IsSerializable && !f.FieldType.IsPrimitive)
+			else if (value != null && f.FieldType.IsDefined(typeof(SerializableAttribute), false))
 				foreach (FieldInfo part in f.FieldType.GetFields())
 					if (part.GetValue(value) is UIBase) found.Add(new KeyValuePair<string, UIBase>(part.Name, (UIBase)part.GetValue(value)));
 		}
