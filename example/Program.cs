@@ -141,9 +141,10 @@ public static class Program
 		return looks;
 	}
 
-	static bool Near(Vector3 position, Vector3 car)
+	// In front of the main camera, which follows the car until it crashes.
+	static bool Near(Vector3 position, Vector3 camera)
 	{
-		return Math.Abs(position.x - car.x) < 50 && Math.Abs(position.z - car.z) < 300;
+		return Math.Abs(position.x - camera.x) < 50 && position.z > camera.z && position.z < camera.z + 300;
 	}
 
 	// What a player would see and hear after the last frame.
@@ -173,11 +174,12 @@ public static class Program
 		{
 			Vector3 car = Player.Instance.transform.position;
 			s.AppendLine("Car: " + car + " turn " + Player.Instance.animator.GetFloat("Turn").ToString("0.00") + ", score " + LevelManager.Instance.coin_count + ", state " + LevelManager.Instance.levelstate);
+			Vector3 camera = Camera.main.transform.position;
 			List<string> near = new List<string>();
 			foreach (GameElement element in EngineHost.FindAll<GameElement>())
-				if (element.isActive && Near(element.transform.position, car)) near.Add(element.name + " " + element.transform.position);
+				if (element.isActive && Near(element.transform.position, camera)) near.Add(element.name + " " + element.transform.position);
 			foreach (Component wreck in EngineHost.FindAll<Rigidbody>())
-				if ((wreck.GetComponent<Ragdoll>() || wreck.GetComponent<RagDestruction>()) && Near(wreck.transform.position, car)) near.Add(wreck.name + " " + wreck.transform.position);
+				if ((wreck.GetComponent<Ragdoll>() || wreck.GetComponent<RagDestruction>()) && Near(wreck.transform.position, camera)) near.Add(wreck.name + " " + wreck.transform.position);
 			s.AppendLine("Near: " + string.Join(", ", near));
 		}
 		List<string> log = EngineHost.Log;
