@@ -65,14 +65,14 @@ public static class GameScene
 		return go;
 	}
 
-	static T Trigger<T>(string name, GameObject parent, string tag, Vector3 size) where T : Component
+	static BoxCollider Trigger(string name, GameObject parent, string tag, Vector3 size)
 	{
 		BoxCollider box = Part<BoxCollider>(name, parent);
 		box.isTrigger = true;
 		box.center = new Vector3(0, 1, 0);
 		box.size = size;
 		if (tag != null) box.tag = tag;
-		return typeof(T) == typeof(BoxCollider) ? (T)(Component)box : box.gameObject.AddComponent<T>();
+		return box;
 	}
 
 	static CharacterController Controller(GameObject go)
@@ -109,7 +109,7 @@ public static class GameScene
 		RagDestruction wreck = Part<RagDestruction>(name + "_Wreck", null);
 		wreck.gameObject.AddComponent<Rigidbody>();
 		enemy.RagCar = Prefab(wreck.gameObject);
-		Trigger<EnemyHitScanner>("Body", enemy.gameObject, "Enemy", new Vector3(1.8f, 1.6f, 4)).enemy = enemy;
+		Trigger("Body", enemy.gameObject, "Enemy", new Vector3(1.8f, 1.6f, 4)).gameObject.AddComponent<EnemyHitScanner>().enemy = enemy;
 		return Prefab(enemy.gameObject);
 	}
 
@@ -118,7 +118,7 @@ public static class GameScene
 		PowerUp powerUp = Part<PowerUp>(name, null);
 		powerUp.system = powerUp.gameObject.AddComponent<ParticleSystem>();
 		powerUp.trail = powerUp.gameObject.AddComponent<TrailRenderer>();
-		Trigger<BoxCollider>("Pickup", powerUp.gameObject, tag, new Vector3(1.5f, 2, 1.5f));
+		Trigger("Pickup", powerUp.gameObject, tag, new Vector3(1.5f, 2, 1.5f));
 		return Prefab(powerUp.gameObject);
 	}
 
@@ -152,7 +152,7 @@ public static class GameScene
 		player.warner_red = Warner("Warner_Red");
 		player.warner_green = Warner("Warner_Green");
 		player.warner_yellow = Warner("Warner_Yellow");
-		Trigger<PlayerHitScanner>("HitScanner", player.gameObject, null, new Vector3(1.8f, 1.6f, 4.2f)).player = player;
+		Trigger("HitScanner", player.gameObject, null, new Vector3(1.8f, 1.6f, 4.2f)).gameObject.AddComponent<PlayerHitScanner>().player = player;
 		return Prefab(player.gameObject);
 	}
 
@@ -205,7 +205,7 @@ public static class GameScene
 	{
 		Blockers blocker = Part<Blockers>("Blocker", null);
 		blocker.controller = Controller(blocker.gameObject);
-		Trigger<BoxCollider>("Body", blocker.gameObject, "Enemy", new Vector3(1.8f, 1.6f, 1));
+		Trigger("Body", blocker.gameObject, "Enemy", new Vector3(1.8f, 1.6f, 1));
 		return Prefab(blocker.gameObject);
 	}
 
@@ -237,7 +237,7 @@ public static class GameScene
 		gui.Pause_Menu = Button("pause_menu", 512, 410);
 		gui.Pause_More = Button("pause_more", 512, 520);
 
-		gui.Game_Score = Place(Box("game_score", 260, 80, 20, 20), 20, 20, UIBase.PivotMode.Upper_Left);
+		gui.Game_Score = Place(Box("game_score", 260, 80, 0, 0), 20, 20, UIBase.PivotMode.Upper_Left);
 		gui.Game_TXScore = Text("0", 150, 60);
 		gui.Game_PauseButton = Place(Button("game_pause", 0, 0), 1004, 20, UIBase.PivotMode.Upper_Right);
 		gui.Game_PauseButton.Size = new Vector2(90, 90);

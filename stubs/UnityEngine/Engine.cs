@@ -137,7 +137,7 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, A = 97, D = 100, RightArrow = 275, LeftArrow = 276 }
+    public enum KeyCode { Return = 13, A = 97, D = 100, RightArrow = 275, LeftArrow = 276 }
 
     // Fed by EngineHost between frames.
     public static class Input
