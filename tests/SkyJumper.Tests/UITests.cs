@@ -32,10 +32,13 @@ public class UITests : SceneTest
 		WidgetsScene.Load();
 		WidgetsGUI gui = EngineHost.FindAll<WidgetsGUI>()[0];
 		gui.MouseCursor.texture = null;
+		gui.ArrayBox.textures[1] = null;
 		EngineHost.Step(1);
 		Assert.Contains("MouseCursor | Texture is not assigned. This object shall be deactivated.", EngineHost.Log);
+		Assert.Contains("ArrayBox | There is 1 textures unassigned. This object shall be deactivated.", EngineHost.Log);
 		Assert.False(gui.MouseCursor.u_linker.ui_object.activeSelf);
-		Assert.Contains("ArrayBox [arraybox_0]", Program.Screen());
+		Assert.False(gui.ArrayBox.u_linker.ui_object.activeSelf);
+		Assert.Contains("ArrayButton [arraybutton_0]", Program.Screen());
 	}
 
 	[Fact]

@@ -29,7 +29,7 @@ public class UIAutoArrayButton : UIAutoBase
 	}
 	public override String getCurrentTexture()
 	{
-		return ui_textures[current];
+		return ui_textures != null ? ui_textures[current] : null;
 	}
 	public override void destroyTextures()
 	{
