@@ -75,6 +75,7 @@ public static class Program
 				break;
 			case "type":
 				EngineHost.Type(rest.Replace("\\n", "\n").Replace("\\b", "\b"));
+				frames = 2;
 				break;
 			case "frames":
 				if (!int.TryParse(rest, out frames) || frames < 0) return "frames takes a count";
