@@ -18,6 +18,13 @@ public class UITests : SceneTest
 		Assert.Equal(new Rect(20, 20, 260, 80), gui.Game_Score.GRECT);
 		Vector3 start = gui.MainMenu_Start.u_linker.ui_object.transform.position;
 		Assert.Equal(new Vector3(0, (384 - 300) * Pixel, 0), start);
+		UIAutoText score = gui.Game_TXScore;
+		score.relative = gui.Game_Score;
+		score.Position = Vector2.zero;
+		score.color = new Color(1, 0, 0, 1);
+		Run("frames 1");
+		Assert.Equal(new Color(1, 0, 0, 1), score.textmesh.color);
+		Assert.Equal(new Vector3((150 - 512) * Pixel, (384 - 60) * Pixel, 0), score.u_textLinker.ui_object.transform.position);
 		EngineHost.SetScreen(2048, 1536);
 		Run("frames 1");
 		Assert.Equal(new Rect(724, 510, 600, 180), gui.MainMenu_Start.GRECT);
@@ -33,7 +40,10 @@ public class UITests : SceneTest
 		WidgetsGUI gui = EngineHost.FindAll<WidgetsGUI>()[0];
 		gui.MouseCursor.texture = null;
 		gui.ArrayBox.textures[1] = null;
+		gui.StatedButton.Normal = null;
 		EngineHost.Step(1);
+		Assert.Contains("StatedButton | Normal texture not set. Auto Tinting won't be performed. This object shall be deactivated.", EngineHost.Log);
+		Assert.False(gui.StatedButton.u_linker.ui_object.activeSelf);
 		Assert.Contains("MouseCursor | Texture is not assigned. This object shall be deactivated.", EngineHost.Log);
 		Assert.Contains("ArrayBox | There is 1 textures unassigned. This object shall be deactivated.", EngineHost.Log);
 		Assert.False(gui.MouseCursor.u_linker.ui_object.activeSelf);
@@ -117,6 +127,29 @@ public class UITests : SceneTest
 		Run("frames 1");
 		Assert.Equal(new Rect(624, 660, 800, 200), EngineHost.GUIDrawn[0].Key);
 		Assert.Equal(40, gui.TextArea.GS.fontSize);
+		gui.TextArea.scalemode = UIBase.ScaleMode.Quadratic;
+		EngineHost.SetScreen(2048, 768);
+		foreach (var pivot in new[] { (UIBase.PivotMode.Left, 1024f), (UIBase.PivotMode.Right, 624f), (UIBase.PivotMode.Upper_Right, 624f) })
+		{
+			gui.TextArea.pivotmode = pivot.Item1;
+			Run("frames 1");
+			Assert.Equal(pivot.Item2, gui.TextArea.GRECT.x);
+		}
+	}
+
+	[Fact]
+	public void RelativeBottomRightElementsSitOnTheParentsTopEdgeLikeTheOtherBottomPivots()
+	{
+		WidgetsGUI gui = LoadWidgets();
+		UIBase[] children = { gui.Fader, gui.Model, gui.TextArea, gui.TextField };
+		foreach (UIBase child in children)
+		{
+			child.relative = gui.ArrayBox;
+			child.pivotmode = UIBase.PivotMode.Botton_Right;
+			child.Position = Vector2.zero;
+		}
+		Run("frames 1");
+		foreach (UIBase child in children) Assert.Equal(gui.ArrayBox.GRECT.y, child.GRECT.yMax);
 	}
 
 	[Fact]
@@ -157,6 +190,8 @@ public class UITests : SceneTest
 		Assert.Equal(new Vector3(0, 0, 0.5f), stick.Axis);
 		Run("lift");
 		Assert.Equal(Vector3.zero, stick.Axis);
+		Run("frames 1", "hold 600 168");
+		Assert.Equal(Vector3.zero, stick.Axis);
 	}
 
 	[Fact]
@@ -176,6 +211,11 @@ public class UITests : SceneTest
 		Assert.Empty(gui.Spinner.tweens);
 		Color32 color = gui.Fader.u_linker.ui_object.GetComponent<MeshFilter>().mesh.colors32[0];
 		Assert.True(color.r == 255 && color.g < 10 && color.b < 10);
+		Tween_LinearTransform loop = new Tween_LinearTransform(gui.Slider, new Vector2(700, 720), gui.Slider.Size, Vector3.zero, 1);
+		loop.isLooped = true;
+		gui.Slider.tweens[0] = loop;
+		Run("frames 90");
+		Assert.InRange(gui.Slider.Position.x, 500, 600);
 	}
 
 	[Fact]

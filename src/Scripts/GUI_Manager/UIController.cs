@@ -317,7 +317,7 @@ public class UIController : MonoBehaviour
 		public void Create(string ui_name)
 		{
 			GameObject oObject = new GameObject(ui_name); // Cria um GameObject
-			oObject.layer = UIController.instance.UILayer; //Define o Layer da UIClass ao GameObject
+			oObject.layer = UIController.Instance.UILayer; //Define o Layer da UIClass ao GameObject
 			oObject.AddComponent(typeof(MeshFilter));
 			oObject.AddComponent(typeof(MeshRenderer));
 			oObject.GetComponent<MeshRenderer>().castShadows = false;

@@ -69,7 +69,7 @@ public abstract class UIAutoBase : UIBase
 			case PivotMode.Botton_Right:
 				{
 					GRECT.x = this.relative.GRECT.xMax + this.Position.x * screen_factor.x - this.GRECT.width;
-					GRECT.y = this.relative.GRECT.yMax + this.Position.y * screen_factor.y - this.GRECT.height;
+					GRECT.y = this.relative.GRECT.y + this.Position.y * screen_factor.y - this.GRECT.height;
 				}
 				break;
 			case PivotMode.Left:

@@ -54,7 +54,7 @@ public class UIRectBase : UIBase
 				case PivotMode.Botton_Right:
 					{
 						GRECT.x = this.relative.GRECT.xMax + this.Position.x * screen_factor.x - PixelSize.x * screen_factor.width;
-						GRECT.y = this.relative.GRECT.yMax + this.Position.y * screen_factor.y - PixelSize.y * screen_factor.height;
+						GRECT.y = this.relative.GRECT.y + this.Position.y * screen_factor.y - PixelSize.y * screen_factor.height;
 					}
 					break;
 				case PivotMode.Left:
@@ -96,7 +96,7 @@ public class UIRectBase : UIBase
 					break;
 				case PivotMode.Upper_Right:
 					{
-						GRECT.x = this.Position.x * screen_factor.x - PixelSize.x * screen_factor.x;
+						GRECT.x = this.Position.x * screen_factor.x - PixelSize.x * screen_factor.width;
 						GRECT.y = this.Position.y * screen_factor.y;
 					}
 					break;
@@ -126,13 +126,13 @@ public class UIRectBase : UIBase
 					break;
 				case PivotMode.Left:
 					{
-						GRECT.x = this.Position.x * screen_factor.x - PixelSize.x / 2.0f * screen_factor.width;
+						GRECT.x = this.Position.x * screen_factor.x;
 						GRECT.y = this.Position.y * screen_factor.y - PixelSize.y / 2.0f * screen_factor.height;
 					}
 					break;
 				case PivotMode.Right:
 					{
-						GRECT.x = this.Position.x * screen_factor.x - PixelSize.x * screen_factor.x;
+						GRECT.x = this.Position.x * screen_factor.x - PixelSize.x * screen_factor.width;
 						GRECT.y = this.Position.y * screen_factor.y - PixelSize.y / 2.0f * screen_factor.height;
 					}
 					break;

@@ -54,6 +54,7 @@ public sealed class Tween_LinearTransform : Tween
 							totalStep = 0.0f;
 							isReversed = !isReversed;
 						}
+						else totalStep = 1.0f;
 					}
 					else
 					{
@@ -77,6 +78,7 @@ public sealed class Tween_LinearTransform : Tween
 							totalStep = 1.0f;
 							isReversed = !isReversed;
 						}
+						else totalStep = 0.0f;
 					}
 					else
 					{

@@ -42,7 +42,7 @@ public class UI3DAutoBase : UIBase {
                 break;
             case PivotMode.Botton_Right:
                 GRECT.x = (relative.GRECT.xMax) + (Position.x * sScale.x) - GRECT.width;
-                GRECT.y = (relative.GRECT.yMax) + (Position.y * sScale.y) - GRECT.height;
+                GRECT.y = (relative.GRECT.y) + (Position.y * sScale.y) - GRECT.height;
                 break;
             case PivotMode.Left:
                 GRECT.x = (relative.GRECT.x) + (Position.x * sScale.x) - GRECT.width;

@@ -36,7 +36,7 @@ public class UIAutoStatedButton : UIAutoBase
 		texList.Add(Selected);
 	else if(AutoSelectedTinting.enabled) { //Auto generating texture
 		Selected = autoTint(AutoSelectedTinting);
-		texList.Add(Selected);
+		if(Selected != null) texList.Add(Selected);
 	}	else //No need to fail, but better than nothing
 		UnityEngine.Debug.Log(ui_name+" | Lacking texture for Selected state. Normal state's texture (if set) shall be used for this state.");
                 
@@ -86,8 +86,10 @@ public class UIAutoStatedButton : UIAutoBase
   
   private Texture2D autoTint(AutoTint autoTint)
   {
-	if(Normal == null)
+	if(Normal == null) {
 		UnityEngine.Debug.Log(ui_name+" | Normal texture not set. Auto Tinting won't be performed. This object shall be deactivated.");
+		return null;
+	}
                 
 	Texture2D newTex = new Texture2D(Normal.width, Normal.height);
 	Color[] pixels = Normal.GetPixels();

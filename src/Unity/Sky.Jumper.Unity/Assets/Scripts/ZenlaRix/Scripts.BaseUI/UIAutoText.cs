@@ -44,6 +44,7 @@ public class UIAutoText : UIBase
 		textmesh.characterSize = characterSize;
 		u_textLinker.ui_object.GetComponent<MeshRenderer>().material = font.material;
 		textmesh.text = Text;
+		textmesh.color = color;
 		u_textLinker.UpdateResize();
 		
 		GRECT.width = Mathf.CeilToInt(Size.x*scale.width);
@@ -77,7 +78,7 @@ public class UIAutoText : UIBase
 			break;
 		case PivotMode.Botton_Right:
 			GRECT.x = relative.GRECT.xMax + Position.x*scale.x - GRECT.width;
-			GRECT.y = relative.GRECT.yMax + Position.y*scale.y - GRECT.height;
+			GRECT.y = relative.GRECT.y + Position.y*scale.y - GRECT.height;
 			break;
 		case PivotMode.Left:
 			GRECT.x = relative.GRECT.x + Position.x*scale.x - GRECT.width;
@@ -88,6 +89,7 @@ public class UIAutoText : UIBase
 			GRECT.y = relative.GRECT.y + relative.GRECT.height/2 + Position.y*scale.y - GRECT.height/2;
 			break;
 		}
+		u_textLinker.UpdateTransform(GRECT.center, Rotation, layer);
 	}
 	
 	//private function for handling absolute calculation
@@ -156,7 +158,7 @@ public class UIAutoText : UIBase
 		if (u_textLinker.ui_object)
 		{
 			//draw text (and refresh text if suddenly changed)
-			if (!textmesh.text.Equals(Text)) textmesh.text = Text;
+			if (textmesh && !textmesh.text.Equals(Text)) textmesh.text = Text;
 			u_textLinker.ui_object.renderer.enabled = true;
 		}
 	}

@@ -83,7 +83,7 @@ public class UIAutoTextField : UIBase
 			break;
 		case PivotMode.Botton_Right:
 			GRECT.x = relative.GRECT.xMax + Position.x*scale.x - GRECT.width;
-			GRECT.y = relative.GRECT.yMax + Position.y*scale.y - GRECT.height;
+			GRECT.y = relative.GRECT.y + Position.y*scale.y - GRECT.height;
 			break;
 		case PivotMode.Left:
 			GRECT.x = relative.GRECT.x + Position.x*scale.x - GRECT.width;

@@ -151,7 +151,9 @@ public class UIBase
 			break;
 		  }
 		}
-	} else {
+	}
+	if (!touch_active) {
+		touch_fingerid = -1;
 		GetTriggering();
 	}
     
