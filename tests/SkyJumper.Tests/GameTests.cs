@@ -33,7 +33,10 @@ public class GameTests : SceneTest
 	[Fact]
 	public void StartLaysTheRoadPlacesTheCarAndPlaysTheLevel()
 	{
-		StartRun();
+		GameScene.Load();
+		Gui.Game_TXScore.Text = "";
+		EngineHost.Step(1);
+		Run("tap MainMenu_Start");
 		Run("frames 30");
 		Assert.Equal(LevelManager.LevelStates.GAME, LevelManager.Instance.levelstate);
 		Assert.True(RoadController.Instance.distance >= Car.z + RoadController.delta);
@@ -215,6 +218,8 @@ public class GameTests : SceneTest
 		float camera = Camera.main.transform.position.z;
 		Run("frames 170");
 		Assert.Equal(camera, Camera.main.transform.position.z);
+		Assert.False(Player.Instance.engineSource.isPlaying);
+		Assert.Equal(new Vector3(100, 0, 0), Car);
 		Assert.Equal(LevelManager.LevelStates.GAME, LevelManager.Instance.levelstate);
 		Run("frames 12");
 		Assert.Equal(LevelManager.LevelStates.GAMEOVER, LevelManager.Instance.levelstate);

@@ -190,6 +190,7 @@ public class Player : MonoBehaviour
 		CameraFollow.Instance.SetCamera(null);
 		StartCoroutine(LevelManager.Instance.CallGameEnd());
 		Deactivate();
+		enabled = false;
 	}
 	
 	public void AddCoin(Vector3 position)
@@ -208,7 +209,7 @@ public class Player : MonoBehaviour
 	
 	public void PlayCarSound()
 	{
-		if(Preferences.Instance.musicEnabled && engineSource && !engineSource.isPlaying)
+		if(enabled && Preferences.Instance.musicEnabled && engineSource && !engineSource.isPlaying)
 		{
 			engineSource.Play();
 		}
@@ -224,6 +225,7 @@ public class Player : MonoBehaviour
 	
 	public void Activate()
 	{
+		enabled = true;
 		CameraFollow.Instance.SetCamera(transform);
 		transform.position = new Vector3(0,0,-5);
 		linearVector = Vector3.zero;

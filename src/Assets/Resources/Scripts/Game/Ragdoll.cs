@@ -23,7 +23,7 @@ public class Ragdoll : MonoBehaviour
 	{
 	foreach(Rigidbody body in root_body)
 	{
-		body.velocity = Vector3.forward*60 + Vector3.up*10;
+		body.velocity = staticforce;
 		body.angularVelocity = angular;	
 	}
 	}
