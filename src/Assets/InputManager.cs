@@ -152,12 +152,12 @@ public class InputManager : MonoBehaviour
         return touched;
     }
 
-    public bool GetRightPressed()
+    public bool GetLeftPressed()
     {
         return buttonLeftPressed || ALTbuttonLeftPressed;
     }
 
-    public bool GetLeftPressed()
+    public bool GetRightPressed()
     {
         return buttonRightPressed || ALTbuttonRightPressed;
     }

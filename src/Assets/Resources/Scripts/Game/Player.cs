@@ -98,11 +98,11 @@ public class Player : MonoBehaviour
 		{
 			linearVector.x = torqueAcceleration*InputManager.Instance.GetAccelerometer();
 		}
-		else if(InputManager.Instance.GetLeftPressed()) 
+		else if(InputManager.Instance.GetRightPressed()) 
 		{
 			linearVector.x+=torqueAcceleration;
 		} 
-		else if(InputManager.Instance.GetRightPressed()) 
+		else if(InputManager.Instance.GetLeftPressed()) 
 		{
 			linearVector.x-=torqueAcceleration;
 		}
