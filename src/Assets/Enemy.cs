@@ -45,9 +45,9 @@ public class Enemy : GameElement
                 if (LevelManager.Instance.levelmode != LevelManager.LevelMode.SKID)
                 {
                     wheelSpeed = new Vector3((wheelDirection == WheelRotator.X) ? wheelAcceleration * 100 * Time.deltaTime : 0, (wheelDirection == WheelRotator.Y) ? wheelAcceleration * 100 * Time.deltaTime : 0, (wheelDirection == WheelRotator.Z) ? wheelAcceleration * 100 * Time.deltaTime : 0);
-                    foreach (GameObject F_WHeel in F_Wheels)
-                        if (F_WHeel)
-                            F_WHeel.transform.Rotate(wheelSpeed, Space.Self);
+                    foreach (GameObject wheel in F_Wheels)
+                        if (wheel)
+                            wheel.transform.Rotate(wheelSpeed, Space.Self);
                 }
             }
         }

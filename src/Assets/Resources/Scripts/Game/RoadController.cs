@@ -21,7 +21,7 @@ public class RoadController : MonoBehaviour
 
 	private int [] index_road;
 	private int index;
-	private int radex;
+	private int randomroad;
 	
 	public float distance;
 
@@ -58,8 +58,8 @@ public class RoadController : MonoBehaviour
 		{
 			while(Player.Instance.transform.position.z+delta>distance)
 			{
-				radex = Random.Range(0,RoadArray.Length);
-				createdRoad = FindRoadElement(radex,ref RoadArray,ref roadpool,ref index_road[radex]);
+				randomroad = Random.Range(0,RoadArray.Length);
+				createdRoad = FindRoadElement(randomroad,ref RoadArray,ref roadpool,ref index_road[randomroad]);
 				createdRoad.Activate(new Vector3(0,point_height,distance+createdRoad.road_space_constant/2f));
 				distance+= createdRoad.road_space_constant;				
 			}
