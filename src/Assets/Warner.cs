@@ -9,7 +9,7 @@ public class Warner : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        warner.fontSize = (int)(fontSize * ((float)Screen.height / (float)UIBase.bheight));
+        warner.fontSize = (int)(fontSize * ((float)Screen.height / UIBase.bheight));
 	}
 	
 	// Update is called once per frame

@@ -449,7 +449,7 @@ public class UIController : MonoBehaviour
 			MeshRenderer mr = oObject.AddComponent(typeof(MeshRenderer)) as MeshRenderer;
 			mr.castShadows = false;
 			mr.receiveShadows = false;
-			TextMesh tm = (TextMesh)oObject.AddComponent<TextMesh>();
+			TextMesh tm = oObject.AddComponent<TextMesh>();
 			tm.characterSize = 1f;
 			tm.fontSize = 40;
 			tm.anchor = TextAnchor.MiddleCenter;

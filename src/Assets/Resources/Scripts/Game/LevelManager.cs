@@ -178,7 +178,7 @@ public class LevelManager : MonoBehaviour
 	
 	void CalculeTimer()
 	{
-		T_angularGrow = (float)(Instance.coin_count)/50f;
+		T_angularGrow = Instance.coin_count/50f;
 		spawntimer = T_constGrow + T_primaryGrow*(Mathf.Log(1+T_angularGrow,EulerNumber));
 	}
 	

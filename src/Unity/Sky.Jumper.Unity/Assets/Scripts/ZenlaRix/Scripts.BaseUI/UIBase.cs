@@ -63,26 +63,26 @@ public class UIBase
     if (scalemode == ScaleMode.ScaleToFit)
     {
       //calculate GRECT rect (in XY format) using current Screen.W/H or using Screen.H (for square scale) as deltaWidth and deltaHeight
-      scale.x = (float)Screen.width / (float)bwidth;
-      scale.y = (float)Screen.height / (float)bheight;
-      scale.width = (float)Screen.width / (float)bwidth;
-      scale.height = (float)Screen.height / (float)bheight;
+      scale.x = (float)Screen.width / bwidth;
+      scale.y = (float)Screen.height / bheight;
+      scale.width = (float)Screen.width / bwidth;
+      scale.height = (float)Screen.height / bheight;
     }
     else if (Screen.width > Screen.height)
     {
       //obtain precalculated delta from original width
-      scale.x = (float)Screen.width / (float)bwidth;
-      scale.y = (float)Screen.height / (float)bheight;
-      scale.width = (float)Screen.height / (float)bheight;
-      scale.height = (float)Screen.height / (float)bheight;
+      scale.x = (float)Screen.width / bwidth;
+      scale.y = (float)Screen.height / bheight;
+      scale.width = (float)Screen.height / bheight;
+      scale.height = (float)Screen.height / bheight;
     }
     else
     {
       //obtain precalculated deltas from original height   
-      scale.x = (float)Screen.width / (float)bwidth;
-      scale.y = (float)Screen.height / (float)bheight;
-      scale.width = (float)Screen.width / (float)bwidth;
-      scale.height = (float)Screen.width / (float)bwidth;
+      scale.x = (float)Screen.width / bwidth;
+      scale.y = (float)Screen.height / bheight;
+      scale.width = (float)Screen.width / bwidth;
+      scale.height = (float)Screen.width / bwidth;
     }
   }
   
