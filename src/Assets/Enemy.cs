@@ -76,7 +76,7 @@ public class Enemy : GameElement
     public override void CallDestroy()
     {
 
-        var newRagCar = Instantiate(RagCar, transform.position + new Vector3(0, 0, 0), transform.rotation) as GameObject;
+        var newRagCar = Instantiate(RagCar, transform.position, transform.rotation) as GameObject;
         RagDestruction ragScript = newRagCar.GetComponent<RagDestruction>();
         ragScript.SetVelocity(new Vector3(0.3f, -0.5f, 20), new Vector3(-1f, 0.5f, -3));
         Deactivate();

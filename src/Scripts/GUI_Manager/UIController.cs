@@ -15,7 +15,7 @@ public class UIController : MonoBehaviour
 	
 	private bool canClear = true;
 
-	private Vector2 screenCount = new Vector2(0,0);
+	private Vector2 screenCount = Vector2.zero;
 	public Component[] renders = new Component[]{};
 	
 	public  int UILayer {

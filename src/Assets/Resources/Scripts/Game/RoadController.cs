@@ -97,7 +97,7 @@ public class RoadController : MonoBehaviour
 			index ++;
 		}
 				
-		elements[n_element].Add(((GameObject)Instantiate(RoadObjects[n_element],new Vector3(0,0,0),Quaternion.identity)).GetComponent<RoadElement>());
+		elements[n_element].Add(((GameObject)Instantiate(RoadObjects[n_element],Vector3.zero,Quaternion.identity)).GetComponent<RoadElement>());
 		index = elements[n_element].Count-1;
 		return elements[n_element][index];
 	}

@@ -94,9 +94,7 @@ public class UIAutoStatedButton : UIAutoBase
 	Texture2D newTex = new Texture2D(Normal.width, Normal.height);
 	Color[] pixels = Normal.GetPixels();
 	for(int i=0; i<pixels.Length; i++) {
-		Color pixel = pixels[i];
-		pixel *= autoTint.tintColor;
-		pixels[i] = pixel;
+		pixels[i] *= autoTint.tintColor;
 	}
 	newTex.SetPixels(pixels);
 	

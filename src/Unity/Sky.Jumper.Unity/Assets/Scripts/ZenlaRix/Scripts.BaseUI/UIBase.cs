@@ -109,12 +109,9 @@ public class UIBase
   
    public bool PerformHoverTest ()
   {
-    bool barrier;
     Vector2 mousePos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
    
-    barrier = mousePos.x > GRECT.xMin && mousePos.x < GRECT.xMax && mousePos.y > GRECT.yMin && mousePos.y < GRECT.yMax;
-    
-    return barrier;
+    return mousePos.x > GRECT.xMin && mousePos.x < GRECT.xMax && mousePos.y > GRECT.yMin && mousePos.y < GRECT.yMax;
   }
   
   public bool GetTriggering ()
