@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The game's jobs, J1 to J10, played through the example's scene and host.
+// The game, played through the example's scene and host.
 public class GameTests : SceneTest
 {
 	static GUIManager_Main Gui { get { return GUIManager_Main.Instance; } }

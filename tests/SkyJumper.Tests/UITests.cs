@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The UI framework's jobs, J11 to J20, through the example's scenes and host.
+// The UI framework, through the example's scenes and host.
 public class UITests : SceneTest
 {
 	const float Pixel = 2f / 768;
