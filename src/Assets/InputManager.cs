@@ -113,17 +113,17 @@ public class InputManager : MonoBehaviour
         bool touched = false;
         if(Input.touchCount > 0)
         {
-            for (int child = 0; !touched && child < Input.touchCount; child++)
+            for (int i = 0; !touched && i < Input.touchCount; i++)
             {
-                if(Input.touches[child].phase == TouchPhase.Began)
+                if(Input.touches[i].phase == TouchPhase.Began)
                 {
-                    if (Input.touches[child].position.x > region.xMin)
+                    if (Input.touches[i].position.x > region.xMin)
                     {
-                        if (Input.touches[child].position.x < region.xMax)
+                        if (Input.touches[i].position.x < region.xMax)
                         {
-                            if (Input.touches[child].position.y > region.yMin)
+                            if (Input.touches[i].position.y > region.yMin)
                             {
-                                if (Input.touches[child].position.y < region.yMax)
+                                if (Input.touches[i].position.y < region.yMax)
                                 {
                                     touched = true;
                                 }

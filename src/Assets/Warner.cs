@@ -28,9 +28,9 @@ public class Warner : MonoBehaviour {
         }
 	}
 
-    public void SetScreen(Vector3 screen,string valured)
+    public void SetScreen(Vector3 position,string valured)
     {
-        pscreen = Camera.main.WorldToScreenPoint(screen);
+        pscreen = Camera.main.WorldToScreenPoint(position);
         transform.localPosition = new Vector3(pscreen.x / Screen.width, pscreen.y / Screen.height, 2);
         warner.text = valured;
     }

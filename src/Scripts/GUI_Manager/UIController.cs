@@ -15,7 +15,7 @@ public class UIController : MonoBehaviour
 	
 	private bool canClear = true;
 
-	private Vector2 screenCount = Vector2.zero;
+	private Vector2 screenSize = Vector2.zero;
 	public Component[] renders = new Component[]{};
 	
 	public  int UILayer {
@@ -126,9 +126,9 @@ public class UIController : MonoBehaviour
 			cameraCount = Camera.allCameras.Length;
 		}
 
-		if(screenCount.x != Screen.width || screenCount.y != Screen.height) {
-			screenCount.x = Screen.width;
-			screenCount.y = Screen.height;
+		if(screenSize.x != Screen.width || screenSize.y != Screen.height) {
+			screenSize.x = Screen.width;
+			screenSize.y = Screen.height;
 				
 			Vector3 topleft = UIController.UICamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(0f,0f,10f));
 			Vector3 topright = UIController.UICamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width,0f,10f));
